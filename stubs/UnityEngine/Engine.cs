@@ -28,6 +28,9 @@ namespace UnityEngine
 		internal static double time;
 		static int frame;
 
+		// Every object in the scene, in the order it was made.
+		public static IEnumerable<GameObject> Objects { get { return objects; } }
+
 		// The build's levels, in order: each a name and the method that lays it out.
 		public static void SetLevels (params (string name, Action layout)[] build)
 		{

@@ -12,6 +12,11 @@ public class GUIManager : MonoBehaviour {
 		Application.LoadLevelAsync(1);
 	}
 	
+	public void RateButtonMouseDown ()
+	{
+		RatePanel.SetActive (true);
+	}
+
 	public void FBLikeButtonMouseDown ()
 	{
 		Application.OpenURL("Link to your game's facebook page.");

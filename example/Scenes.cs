@@ -1,0 +1,141 @@
+// The five levels of the build, laid out in code in place of Unity's scene files: each holds what its scripts use.
+using System.Linq;
+using UnityEngine;
+
+public static class Scenes
+{
+	public static readonly (string, System.Action)[] Build = {
+		("MenuScene", Menu), ("RoomSelectionScene", RoomSelection), ("HomeScene", Home), ("ClinicScene", Clinic), ("BabyScene", Baby)
+	};
+
+	// An object with a sprite renderer.
+	static GameObject Make (string name, GameObject parent = null, string tag = "Untagged")
+	{
+		var go = new GameObject (name) { tag = tag };
+		go.AddComponent<SpriteRenderer> ();
+		go.transform.parent = parent?.transform;
+		return go;
+	}
+
+	static T Manager<T> (string name) where T : MonoBehaviour, new()
+	{
+		new GameObject ("Camera") { tag = "MainCamera" }.AddComponent<Camera> ().transform.localPosition = new Vector3 (0, 0, -10);
+		var manager = new GameObject (name).AddComponent<T> ();
+		Fill (manager);
+		return manager;
+	}
+
+	// Every unset GameObject, Sprite and AudioSource field: an object or a blank placeholder named after the field.
+	static void Fill (MonoBehaviour m, GameObject parent = null)
+	{
+		foreach (var f in m.GetType ().GetFields ().Where (f => f.GetValue (m) == null)) {
+			if (f.FieldType == typeof (GameObject))
+				f.SetValue (m, Make (f.Name, parent));
+			else if (f.FieldType == typeof (Sprite))
+				f.SetValue (m, new Sprite (f.Name));
+			else if (f.FieldType == typeof (AudioSource)) {
+				var source = new GameObject (f.Name).AddComponent<AudioSource> ();
+				source.transform.parent = m.transform;
+				source.clip = new AudioClip (f.Name, f.Name == "BackGroundMusic" ? 600 : 3);
+				f.SetValue (m, source);
+			}
+		}
+	}
+
+	// A pressable object: a collider, and a ToolButton that tells the manager.
+	static BoxCollider2D Tool (GameObject go, ToolButton.ButtonType type, Component onClick, bool draggable = false)
+	{
+		var collider = go.AddComponent<BoxCollider2D> ();
+		var button = go.AddComponent<ToolButton> ();
+		button.buttonType = type;
+		button.OnClick = onClick.gameObject;
+		button.Draggable = draggable;
+		return collider;
+	}
+
+	static GameObject Target (string tag, float x, float y)
+	{
+		var go = Make (tag, null, tag);
+		go.AddComponent<BoxCollider2D> ();
+		go.transform.localPosition = new Vector3 (x, y);
+		return go;
+	}
+
+	static void Hide (params GameObject[] objects)
+	{
+		foreach (var go in objects)
+			go.SetActive (false);
+	}
+
+	static void In (GameObject parent, params GameObject[] children)
+	{
+		foreach (var go in children)
+			go.transform.parent = parent.transform;
+	}
+
+	static GameObject[] Objects (string name, int count, GameObject parent = null)
+	{
+		return Enumerable.Range (0, count).Select (i => Make (name + i, parent)).ToArray ();
+	}
+
+	static T[] Placeholders<T> (string name, int count, System.Func<string, T> make)
+	{
+		return Enumerable.Range (0, count).Select (i => make (name + i)).ToArray ();
+	}
+
+	static void Menu ()
+	{
+		var sound = Manager<SoundManager> ("SoundManager");
+		sound.gameObject.tag = "SoundManager";
+		sound.BackGroundMusic.gameObject.tag = "DontDestroyMusic";
+		sound.Rhymes = Placeholders ("Rhymes", 3, n => new AudioClip (n, 10));
+		sound.Cry = Placeholders ("Cry", 2, n => new AudioClip (n, 5));
+		sound.Laugh = Placeholders ("Laugh", 2, n => new AudioClip (n, 3));
+		sound.RhymesPhoto = Placeholders ("RhymesPhoto", 3, n => new Sprite (n));
+
+		var gui = new GameObject ("GUIManager").AddComponent<GUIManager> ();
+		var buttons = new [] {
+			Tool (Make ("Play"), ToolButton.ButtonType.PlayButton, gui),
+			Tool (Make ("Rate"), ToolButton.ButtonType.RateButton, gui),
+			Tool (Make ("Share"), ToolButton.ButtonType.ShareButton, gui),
+			Tool (Make ("FBLike"), ToolButton.ButtonType.FBLikeButton, gui)
+		};
+		var rate = Make ("RatePanel").AddComponent<RatePanel> ();
+		gui.RatePanel = rate.gameObject;
+		Fill (rate, rate.gameObject);
+		foreach (var star in new [] { rate.Star1, rate.Star2, rate.Star3, rate.Star4, rate.Star5, rate.Close, rate.RateContactButton }) {
+			star.AddComponent<BoxCollider2D> ();
+			star.AddComponent<TouchOnStar> ().OnClick = rate.gameObject;
+		}
+		rate.RateContactButton.GetComponent<SpriteRenderer> ().sprite = rate.Rate;
+		rate.FillStarY = 0.2f;
+		rate.CollidersToDeactivate = buttons;
+		Hide (rate.gameObject);
+	}
+
+	static void RoomSelection ()
+	{
+		var room = Manager<RoomSelectionManager> ("RoomSelectionManager");
+		Tool (Make ("HomeIcon"), ToolButton.ButtonType.HomeIcon, room);
+		Tool (room.ClinicIcon, ToolButton.ButtonType.ClinicIcon, room);
+		Tool (room.BabyIcon, ToolButton.ButtonType.BabyIcon, room);
+		Tool (Make ("BackButton"), ToolButton.ButtonType.BackButton, room);
+		room.ClinicIcon.AddComponent<Animator> ().enabled = false;
+		room.BabyIcon.AddComponent<Animator> ().enabled = false;
+	}
+
+	static void Home ()
+	{
+		Manager<HomeScreenManager> ("HomeScreenManager");
+	}
+
+	static void Clinic ()
+	{
+		Manager<ClinicSceneManager> ("ClinicSceneManager");
+	}
+
+	static void Baby ()
+	{
+		Manager<BabyManager> ("BabyManager");
+	}
+}
