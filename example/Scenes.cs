@@ -126,7 +126,56 @@ public static class Scenes
 
 	static void Home ()
 	{
-		Manager<HomeScreenManager> ("HomeScreenManager");
+		var home = Manager<HomeScreenManager> ("HomeScreenManager");
+		home.MedicinePill.name = "MedicinePillToEat";
+		home.FaceExpressionObj.GetComponent<SpriteRenderer> ().sprite = home.NormalFace;
+		home.LipsExpressionObj.GetComponent<SpriteRenderer> ().sprite = home.NormalLips;
+		Hide (home.HeadPhoneOnBelly, home.iPodSystemPanel, home.iPodNextPressed, home.iPodBackPressed, home.iPodVolumeUpPressed, home.iPodVolumeDownPressed,
+			home.JuiceLid, home.GlassParent, home.GlassDrink, home.HandIconJuiceGlass, home.TutorialGlowInBelly, home.TutorialGlowInMouth,
+			home.TutorialGlowInJuiceMachine, home.HandIcon, home.NeedCheckUpPanel, home.ClosedEye);
+		foreach (var animated in new [] { home.iPodSystemPanel, home.MixtureMachineParent, home.GlassParent, home.Lips, home.FadeInOut, Make ("iPodSystem", null, "iPodSystem") })
+			animated.AddComponent<Animator> ();
+		Target ("FaceCollider", 0, 3);
+		Target ("BellyCollider", 0, 0);
+
+		Tool (home.HeadPhoneOnTable, ToolButton.ButtonType.HeadPhone, home, true);
+		Tool (home.CakePastryOnTable, ToolButton.ButtonType.CakePastry, home, true);
+		Tool (home.MedicinePill, ToolButton.ButtonType.MedicinePill, home, true);
+		home.FruitBasketCollider = Tool (Make ("FruitBasket"), ToolButton.ButtonType.FruitBasket, home);
+		In (home.TableStaffs, home.HeadPhoneOnTable, home.iPodOnTable, home.CakePastryOnTable, home.MedicinePill, home.FruitBasketCollider.gameObject);
+		home.CakePastryOnTable.transform.localPosition = new Vector3 (4, -2);
+		home.MedicinePill.transform.localPosition = new Vector3 (5, -2);
+
+		var panel = home.iPodSystemPanel;
+		Tool (Make ("Next", panel), ToolButton.ButtonType.iPodNext, home);
+		Tool (Make ("Previous", panel), ToolButton.ButtonType.iPodPrevious, home);
+		Tool (Make ("VolumeUp", panel), ToolButton.ButtonType.iPodVolumeUp, home);
+		Tool (Make ("VolumeDown", panel), ToolButton.ButtonType.iPodVolumeDown, home);
+		Tool (Make ("Stop", panel), ToolButton.ButtonType.iPodStop, home);
+		In (panel, home.iPodNextPressed, home.iPodBackPressed, home.iPodVolumeUpPressed, home.iPodVolumeDownPressed);
+		home.VolumeBar = Objects ("VolumeBar", 6, panel);
+		Make ("RhymesPhoto", panel, "RhymesPhoto");
+		var progress = Make ("ProgressBar", panel).AddComponent<RhymesLengthShow> ();
+		progress.ProgressBar = progress.transform;
+
+		var kitchen = home.KitchenStaffs;
+		home.Fruits = Objects ("Fruits", 3, kitchen);
+		foreach (var fruit in home.Fruits)
+			Tool (fruit, ToolButton.ButtonType.Fruit, home, true);
+		var juicer = home.MixtureMachineParent;
+		Tool (juicer, ToolButton.ButtonType.MixtureMachine, home).enabled = false;
+		Target ("MixtureMachine", 0, 1).transform.parent = juicer.transform;
+		home.SlicedFruits = Objects ("SlicedFruits", 3, juicer);
+		Hide (home.SlicedFruits);
+		In (juicer, home.JuiceInMachine, home.JuiceLid);
+		Tool (home.GlassParent, ToolButton.ButtonType.JuiceGlass, home, true).enabled = false;
+		In (home.GlassParent, home.JuiceInGlass);
+		In (kitchen, juicer, home.GlassParent, home.HandIconJuiceGlass);
+
+		Tool (home.AppleInHand, ToolButton.ButtonType.AppleInHand, home);
+		Tool (Make ("BellyColliderForFaceExpression"), ToolButton.ButtonType.BellyColliderForFaceExpression, home);
+		Tool (Make ("BackButton"), ToolButton.ButtonType.BackButton, home);
+		Tool (Make ("PlayButton", home.NeedCheckUpPanel), ToolButton.ButtonType.PlayButton, home);
 	}
 
 	static void Clinic ()

@@ -24,6 +24,16 @@ static class Game
 		return Run (commands);
 	}
 
+	// Starts afresh with the scene before this one played, walks from the menu into it and plays the commands there.
+	public static string Enter (string scene, params string[] commands)
+	{
+		Start ();
+		if (scene != "Home")
+			PlayerPrefs.SetString (scene == "Clinic" ? "PlayedHomeScene" : "PlayedClinicScene", "Yes");
+		Run ("click Play", "wait 0.1", "click " + scene + "Icon", "wait 0.1");
+		return Run (commands);
+	}
+
 	// What these commands printed.
 	public static string Run (params string[] commands)
 	{
@@ -36,6 +46,11 @@ static class Game
 	public static GameObject Find (string name)
 	{
 		return GameObject.Find (name);
+	}
+
+	public static bool Shown (string name)
+	{
+		return GameObject.Find (name) != null;
 	}
 
 	public static Sprite Sprite (string name)
