@@ -180,7 +180,51 @@ public static class Scenes
 
 	static void Clinic ()
 	{
-		Manager<ClinicSceneManager> ("ClinicSceneManager");
+		var clinic = Manager<ClinicSceneManager> ("ClinicSceneManager");
+		clinic.MedicinePill.name = "MedicinePillToEat";
+		clinic.FaceExpressionObj.GetComponent<SpriteRenderer> ().sprite = clinic.NormalFace;
+		clinic.LipsExpressionObj.GetComponent<SpriteRenderer> ().sprite = clinic.NormalLips;
+		Hide (clinic.OxygenMaskInMouth, clinic.BPCheckSystem, clinic.StethoCheckUpSystem, clinic.GelInsideTube, clinic.UltraSonoLongWire, clinic.UltraSonoSystem,
+			clinic.UltraSonoIndicator, clinic.CongratsBabyPanel, clinic.TutorialGlowInMouth, clinic.TutorialGlowInBelly, clinic.TutorialGlowInHand, clinic.HandIconGelRub);
+		clinic.Chair.AddComponent<Animator> ().enabled = false;
+		clinic.BPCheckSystem.AddComponent<Animator> ();
+		clinic.BPText = new GameObject ("BPText").AddComponent<TextMesh> ();
+		clinic.BPText.transform.parent = clinic.BPCheckSystem.transform;
+		Target ("FaceCollider", 0, 3);
+		Target ("HandCollider", 2, 1);
+		Target ("BellyCollider", 0, 0);
+		Tool (clinic.Chair, ToolButton.ButtonType.Chair, clinic);
+		Tool (Make ("BellyColliderForFaceExpression"), ToolButton.ButtonType.BellyColliderForFaceExpression, clinic);
+		Tool (Make ("BackButton"), ToolButton.ButtonType.BackButton, clinic);
+
+		var items = new GameObject ("MoveClinicItems").AddComponent<MoveClinicItems> ();
+		items.ClinicItems = Objects ("ClinicItems", 6);
+		items.XPos = new float[6];
+		var probe = Make ("UltraSono");
+		In (items.ClinicItems [5], clinic.UltraSonoSmallWire, probe);
+		var tools = new [] { (clinic.OxygenMaskInCylinder, ToolButton.ButtonType.OxygenMask), (clinic.BPCheckerInTable, ToolButton.ButtonType.BPCheck),
+			(clinic.MedicinePill, ToolButton.ButtonType.MedicinePill), (clinic.StethoInTable, ToolButton.ButtonType.StethoScope),
+			(clinic.TubeGel, ToolButton.ButtonType.TubeGel), (probe, ToolButton.ButtonType.UltraSono) };
+		items.ClinicUsableItems = tools.Select (t => Tool (t.Item1, t.Item2, clinic, true)).ToArray ();
+		for (int i = 0; i < 6; i++) {
+			items.ClinicItems [i].transform.localPosition = new Vector3 (2 * i, -3);
+			In (items.ClinicItems [i], tools [i].Item1);
+			items.ClinicUsableItems [i].enabled = i == 0;
+			for (int c = 0; c < items.ClinicItems [i].transform.childCount; c++)
+				items.ClinicItems [i].transform.GetChild (c).GetComponent<SpriteRenderer> ().color = i == 0 ? new Color (1, 1, 1, 1) : new Color (0.5f, 0.5f, 0.5f, 1);
+		}
+
+		var lights = Make ("Lights");
+		var room = Make ("Room");
+		var interactive = lights.AddComponent<InteractiveManager> ();
+		interactive.TexturesInLightOff = new [] { room.AddComponent<GUITexture> () };
+		interactive.SpritesInLightOff = new [] { room.GetComponent<SpriteRenderer> () };
+		interactive.ClosedEye = Make ("ClosedEye");
+		Hide (interactive.ClosedEye);
+		interactive.FaceExpression = clinic.FaceExpressionObj;
+		interactive.NormalFaceExpression = clinic.NormalFace;
+		lights.GetComponent<SpriteRenderer> ().enabled = false;
+		Tool (lights, ToolButton.ButtonType.Lights, interactive);
 	}
 
 	static void Baby ()
