@@ -229,6 +229,26 @@ public static class Scenes
 
 	static void Baby ()
 	{
-		Manager<BabyManager> ("BabyManager");
+		var baby = Manager<BabyManager> ("BabyManager");
+		baby.Toys = Placeholders ("Toys", 3, n => new Sprite (n));
+		Target ("FaceCollider", 0, 2);
+		Target ("NappyCollider", 0, -2);
+		foreach (var tear in Objects ("Tear", 2, baby.CryingFace))
+			Tool (tear, ToolButton.ButtonType.EyeWater, baby);
+		Hide (baby.CryingFace, baby.WetNappy, baby.BabyCryOnly, baby.ClosedEye, baby.OddFaceEXpression, baby.DrinkMilkExpression, baby.EffectOnNappy,
+			baby.HappyEffect, baby.PowderEffect, baby.GlowOnNappy, baby.GlowInMouth, baby.MouthPieceOnMouth, baby.MilkBottleOnMouth, baby.GameCompletePanel);
+		Tool (Make ("Tissue", null, "TissueSingle"), ToolButton.ButtonType.Tissue, baby, true);
+		Tool (baby.NormalNappyIcon, ToolButton.ButtonType.Diaper, baby, true);
+		Tool (baby.MouthPieceIcon, ToolButton.ButtonType.MouthPiece, baby, true);
+		Make ("MouthPieceInIcon", baby.MouthPieceIcon);
+		Tool (baby.MilkBottleIcon, ToolButton.ButtonType.Milk, baby, true);
+		Tool (baby.PowderIcon, ToolButton.ButtonType.Powder, baby);
+		Tool (baby.Toy, ToolButton.ButtonType.Toy, baby);
+		Tool (baby.BackButton, ToolButton.ButtonType.BackButton, baby);
+
+		var gui = baby.GameCompletePanel.AddComponent<GUIManager> ();
+		Tool (Make ("Restart", gui.gameObject), ToolButton.ButtonType.RestartButton, gui);
+		Tool (Make ("Share", gui.gameObject), ToolButton.ButtonType.ShareButton, gui);
+		Tool (Make ("FBLike", gui.gameObject), ToolButton.ButtonType.FBLikeButton, gui);
 	}
 }
