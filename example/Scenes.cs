@@ -17,6 +17,7 @@ public static class Scenes
 		return go;
 	}
 
+	// The level's camera, and its manager with the manager's fields filled.
 	static T Manager<T> (string name) where T : MonoBehaviour, new()
 	{
 		new GameObject ("Camera") { tag = "MainCamera" }.AddComponent<Camera> ().transform.localPosition = new Vector3 (0, 0, -10);
