@@ -126,9 +126,9 @@ public class ClinicTests
 	[Fact]
 	public void TheUltrasoundShowsTheBabyAndLeadsToTheRoomSelection ()
 	{
-		AtTurn (5, "drag UltraSono BellyCollider");
-		Assert.True (Game.Shown ("UltraSonoLongWire"));
-		var output = Game.Run ("wait 7");
+		var output = AtTurn (5, "drag UltraSono BellyCollider", "wait 2.3");
+		Assert.True (Game.Shown ("UltraSonoLongWire") && Game.Shown ("UltraSonoSystem") && Game.Shown ("UltraSonoIndicator"));
+		output += Game.Run ("wait 4.7");
 		Assert.Equal (10, Regex.Matches (output, "play UltraSonoSound").Count);
 		Assert.Contains ("play BabyLaughSound", output);
 		Assert.True (Game.Shown ("CongratsBabyPanel") && PlayerPrefs.HasKey ("PlayedClinicScene"));
