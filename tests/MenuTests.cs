@@ -32,4 +32,11 @@ public class MenuTests
 		Assert.Equal (Screen.height, (bytes [22] << 8) | bytes [23]);
 		png.Delete ();
 	}
+
+	[Fact]
+	public void AMistypedCommandListsTheCommandsAndChangesNothing ()
+	{
+		Assert.StartsWith ("commands: click NAME", Game.Play ("clik Play", "click Play soon", "wait 0.1"));
+		Assert.Equal (0, Application.loadedLevel);
+	}
 }
