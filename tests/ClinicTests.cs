@@ -57,6 +57,8 @@ public class ClinicTests
 		Assert.False (Game.Shown ("ClosedEye"));
 		Game.Run ("wait 4", "click BellyColliderForFaceExpression", "wait 1");
 		Assert.False (Game.Shown ("ClosedEye"));
+		Game.Run ("wait 5.2");
+		Assert.True (Game.Shown ("ClosedEye"));
 	}
 
 	[Fact]

@@ -32,8 +32,8 @@ public class InteractiveManager : MonoBehaviour {
 			ClosedEye.SetActive (true);
 			yield return new WaitForSeconds (0.5f);
 			ClosedEye.SetActive (false);
-			StartCoroutine(MakeEyesClose());
 		}
+		StartCoroutine(MakeEyesClose());
 
 	}
 
