@@ -61,6 +61,8 @@ public class BabyTests
 	public void NeitherGoesInWhileTheBabyCries ()
 	{
 		Assert.DoesNotContain ("Sound", Game.Enter ("Baby", WetTears, "drag MouthPieceIcon FaceCollider", "drag MilkBottleIcon FaceCollider").Replace ("play BabyCrySound", ""));
+		Game.Run ("drag Tissue Tear0 2", "drag Tissue Tear1 2", "click Toy", "click PowderIcon", "wait 1");
+		Assert.False (Game.Shown ("GameCompletePanel"));
 	}
 
 	[Fact]
@@ -70,6 +72,8 @@ public class BabyTests
 		Assert.Equal (("Toys1", "Toys0"), (Game.Sprite ("Toy").name, Game.Sprite ("ToyInHand").name));
 		Assert.DoesNotContain ("Laugh", Game.Run (WetTears, "click Toy"));
 		Assert.Equal ("Toys2", Game.Sprite ("Toy").name);
+		Game.Run ("click Toy");
+		Assert.Equal (("Toys0", "Toys2"), (Game.Sprite ("Toy").name, Game.Sprite ("ToyInHand").name));
 	}
 
 	[Fact]

@@ -222,7 +222,7 @@ public class BabyManager : MonoBehaviour
         }
         else
         {
-            ToyInHand.GetComponent<SpriteRenderer>().sprite = Toys[count + 1];
+            ToyInHand.GetComponent<SpriteRenderer>().sprite = Toys[Toys.Length - 1];
         }
         count++;
 
@@ -265,8 +265,8 @@ public class BabyManager : MonoBehaviour
 
             Tutorial.GetComponent<SpriteRenderer>().sprite = null;
 
+            OnMilk = true;
         }
-        OnMilk = true;
         if (OnPowder && OnToy && OnTissue && OnMilk)
         {
             StartCoroutine(MakeGameCompletePanelOn());
