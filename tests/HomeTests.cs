@@ -31,11 +31,16 @@ public class HomeTests
 	[Fact]
 	public void NextAndPreviousWrapAroundTheRhymes ()
 	{
-		Game.Enter ("Home", "drag HeadPhoneOnTable BellyCollider", "click Previous");
+		Game.Enter ("Home");
+		// A button's own sorting order comes back after a press.
+		var next = Game.Find ("HomeScreenManager").GetComponent<HomeScreenManager> ().iPodSystemPanel.transform.GetChild (0).GetComponent<SpriteRenderer> ();
+		next.sortingOrder = 3;
+		Game.Run ("drag HeadPhoneOnTable BellyCollider", "click Previous");
 		Assert.Equal ("RhymesPhoto2", Game.Sprite ("RhymesPhoto").name);
 		Assert.Equal ("Rhymes2", SoundManager.instance.RhymesSound.clip.name);
 		Game.Run ("click Next");
 		Assert.Equal ("RhymesPhoto0", Game.Sprite ("RhymesPhoto").name);
+		Assert.Equal (3, next.sortingOrder);
 	}
 
 	[Fact]
@@ -127,7 +132,8 @@ public class HomeTests
 		Game.Enter ("Home", "click FruitBasket", "click BackButton", "wait 0.1");
 		Assert.Equal (2, Application.loadedLevel);
 		Assert.True (Game.Shown ("HomeScreenBG"));
-		Game.Run ("click BackButton", "wait 0.1");
+		Game.Run ("drag HeadPhoneOnTable BellyCollider", "click BackButton", "wait 0.1");
 		Assert.Equal (1, Application.loadedLevel);
+		Assert.True (SoundManager.instance.BackGroundMusic.isPlaying);
 	}
 }

@@ -371,6 +371,9 @@ public class HomeScreenManager : MonoBehaviour {
 
 	public void BackButtonMouseDown(){
 		SoundManager.instance.PlayButtonSound();
+		if (HeadPhoneOnBelly.activeSelf) {
+			SoundManager.instance.PlayBackgroundMusic ();
+		}
 		
 		if (MomInHome.activeSelf) {
 			Application.LoadLevelAsync (1);

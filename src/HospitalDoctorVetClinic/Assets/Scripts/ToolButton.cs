@@ -26,12 +26,12 @@ public class ToolButton : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+        if (GetComponent<SpriteRenderer>() != null)
+        {
+            OwnLayerOrder = GetComponent<SpriteRenderer>().sortingOrder;
+        }
         if (Draggable)
         {
-            if (GetComponent<SpriteRenderer>() != null)
-            {
-                OwnLayerOrder = GetComponent<SpriteRenderer>().sortingOrder;
-            }
             if (GetComponent<Rigidbody2D>() == null)
             {
                 this.gameObject.AddComponent<Rigidbody2D>();
