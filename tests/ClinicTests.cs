@@ -138,6 +138,13 @@ public class ClinicTests
 	}
 
 	[Fact]
+	public void BackDuringTheUltrasoundStopsItsSound ()
+	{
+		AtTurn (5, "drag UltraSono BellyCollider", "wait 3", "click BackButton", "wait 0.1");
+		Assert.DoesNotContain ("UltraSonoSound", Game.Run ("wait 2"));
+	}
+
+	[Fact]
 	public void TappingTheBellyLaughsAndBackLeaves ()
 	{
 		Assert.Contains ("play TouchOnBellySound", Game.Enter ("Clinic", "click BellyColliderForFaceExpression"));

@@ -179,6 +179,11 @@ namespace UnityEngine
 		{
 			Engine.StartRoutine (this, routine);
 		}
+
+		public void StopAllCoroutines ()
+		{
+			Engine.StopRoutines (this);
+		}
 	}
 
 	public class WaitForSeconds

@@ -90,6 +90,7 @@ public class SoundManager : MonoBehaviour {
 
     void CloseAllSoundExceptBGMusic()
     {
+        StopAllCoroutines();
         for (int i = 0; i <= this.transform.childCount - 1; i++)
         {
             GameObject ChildObject = this.transform.GetChild(i).gameObject;
