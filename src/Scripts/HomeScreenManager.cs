@@ -180,7 +180,7 @@ public class HomeScreenManager : MonoBehaviour {
 		Tutorial.GetComponent<SpriteRenderer> ().sprite = null;
 	}
 
-	public void MediicinePillMouseDrag(){
+	public void MedicinePillMouseDrag(){
 
 	}
 

@@ -62,7 +62,7 @@ public class ClinicSceneManager : MonoBehaviour
 	Vector3 StethoTableInitPos;
 	Vector3 TubeGelInitPos;
 
-	bool canPlayLough = true; 
+	bool canPlayLaugh = true; 
 	
 	void Start ()
 	{	
@@ -105,7 +105,7 @@ public class ClinicSceneManager : MonoBehaviour
 	{
 		if (coll.CompareTag ("FaceCollider")) 
 		{
-			canPlayLough = false;
+			canPlayLaugh = false;
 			TutorialGlowInMouth.SetActive (false);
 			Tutorial.GetComponent<SpriteRenderer>().sprite = null;
 			StartCoroutine (MakeOxygenMaskActive ());
@@ -244,7 +244,7 @@ public class ClinicSceneManager : MonoBehaviour
 
 	public void BellyColliderForFaceExpressionMouseDown()
 	{
-		if (FaceExpressionObj.GetComponent<SpriteRenderer>().sprite == NormalFace && canPlayLough) {
+		if (FaceExpressionObj.GetComponent<SpriteRenderer>().sprite == NormalFace && canPlayLaugh) {
 			SoundManager.instance.PlayBellySound();
 			FaceExpressionObj.GetComponent<SpriteRenderer>().sprite = BigSmileyFace;
 
@@ -362,7 +362,7 @@ public class ClinicSceneManager : MonoBehaviour
 			LipsExpressionObj.GetComponent<SpriteRenderer>().sprite = NormalSmileyLips;
 			StartCoroutine (MakeNormalFace (0.75f));
 		}
-		canPlayLough = true;
+		canPlayLaugh = true;
 		MoveClinicItems.instance.MoveItems();
 	}
 
